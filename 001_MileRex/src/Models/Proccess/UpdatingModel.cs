@@ -1,0 +1,43 @@
+using NLog;
+using MileRex.Properties;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+
+namespace MileRex.Models.Proccess
+{
+    /// <summary>
+    /// Launches the separate updater next to the application and does not wait for it.
+    /// </summary>
+    internal class UpdatingModel
+    {
+        const string _processPath = "LorraTia.exe";
+        internal void CreateAndStartProcess(string url, string filename)
+        {
+            try
+            {
+                Process prc = new Process();
+
+                string WorkingDirecotory = Path.Combine(Directory.GetCurrentDirectory() );
+
+                prc.StartInfo.UseShellExecute = true;
+                prc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                prc.StartInfo.CreateNoWindow = true;
+                prc.EnableRaisingEvents = true;
+                prc.StartInfo.WorkingDirectory = WorkingDirecotory;
+                // Arguments are language, directory, url and filename, each wrapped in triple
+                // quotes; embedded quotes are removed from url and filename so they cannot end a
+                // quoted argument.
+                prc.StartInfo.Arguments = Settings.Default.Language + " " + "\"\"\"" + WorkingDirecotory + "\"\"\"" + "  " + "\"\"\"" + url?.Replace("\"", "") + "\"\"\"" + "   " + "\"\"\"" + filename?.Replace("\"", "") + "\"\"\"" +" ";
+                prc.StartInfo.FileName = WorkingDirecotory + "/" + _processPath;
+                prc.Start();
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+
+    }
+}
