@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace LorraTia.Utils
 {
-    class LanguageResourceUtils
+    public class LanguageResourceUtils
     {
         public static void  SetLanguageDictionary(string language)
         {
