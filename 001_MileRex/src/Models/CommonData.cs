@@ -1,3 +1,4 @@
+using LorraTia.Utils;
 using Newtonsoft.Json;
 using RestSharp;
 using MileRex.Models.Proccess;
@@ -71,11 +72,10 @@ namespace MileRex.Models
                 if (value != null)
                 {
                     _language = value;
-                    // The setting is saved before the dictionary is reloaded, which suggests the
-                    // reload reads the saved code.
+                    // The setting is saved, then the dictionary of the saved code is loaded.
                     Settings.Default.Language = value.Location;
                     Settings.Default.Save();
-                    LanguageResourceUtils.SetLanguageDictionary();
+                    LanguageResourceUtils.SetLanguageDictionary(Settings.Default.Language);
                     Tray.SetLanguage(IsConnect);
                     OnPropertyChanged(nameof(Language));
                 }
