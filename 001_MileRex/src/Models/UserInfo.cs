@@ -61,7 +61,7 @@ namespace MileRex.Models
             {
                 try
                 {
-                    using (MemoryStream stream = new MemoryStream(client.DownloadData("'" + StringResource.Accounts + "'avatar/" + Picture)))
+                    using (MemoryStream stream = new MemoryStream(client.DownloadData(StringResource.Accounts + Picture)))
                     {
                         BitmapImage bitmap = new BitmapImage();
                         bitmap.BeginInit();
