@@ -26,6 +26,7 @@ namespace LorraTia.ViewModels
         {
 
             var destinationZipPath = Environment.ExpandEnvironmentVariables("%TEMP%") + "\\" + Cache.ZipName;
+            int exitCode = 0;
 
             try
             {
@@ -39,7 +40,7 @@ namespace LorraTia.ViewModels
                         foreach (ZipArchiveEntry entry in archive.Entries)
                         {
                             FileAttributes attributes = (FileAttributes)(entry.ExternalAttributes & 0xFF);
-                            bool isDirectory = attributes.HasFlag(FileAttributes.Directory);
+                            bool isDirectory = attributes.HasFlag(FileAttributes.Directory) || entry.Name.Length == 0;
                             if (isDirectory == false)
                             {
                                 string targetPath = Path.GetFullPath(Cache.AppDir + "\\" + entry.FullName);
@@ -47,6 +48,7 @@ namespace LorraTia.ViewModels
                                 {
                                     continue;
                                 }
+                                Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
                                 entry.ExtractToFile(targetPath, overwrite: true);
 
                             }
@@ -60,12 +62,12 @@ namespace LorraTia.ViewModels
             }
             catch (Exception)
             {
-                return;
+                exitCode = 1;
             }
             finally
             {
                 File.Delete(destinationZipPath);
-                Environment.Exit(1);
+                Environment.Exit(exitCode);
             }
         }
     }
