@@ -35,9 +35,9 @@ namespace MileRex
             new AdapterModel().CheckAdapter();
 
             var update = RequestUtils.GetRequest<JsonUpdate>(StringResource.Update);
-            if (update != null && new Version(update.Version) > new Version(_commonData.Version))
+            if (update != null && new Version(update.Version) > new Version(_commonData.Version)
+                && new UpdatingModel().CreateAndStartProcess(StringResource.UpdateFileName + update.FileName, update.FileName))
             {
-                new UpdatingModel().CreateAndStartProcess(StringResource.UpdateFileName + update.FileName, update.FileName);
                 Shutdown();
                 return;
             }

@@ -8,12 +8,14 @@ using System.Net.Http;
 namespace MileRex.Models.Proccess
 {
     /// <summary>
-    /// Launches the separate updater next to the application and does not wait for it.
+    /// Launches the separate updater next to the application and does not wait for it; false
+    /// when it could not be started.
     /// </summary>
     internal class UpdatingModel
     {
+        private static Logger _logger = LogManager.GetCurrentClassLogger();
         const string _processPath = "LorraTia.exe";
-        internal void CreateAndStartProcess(string url, string filename)
+        internal bool CreateAndStartProcess(string url, string filename)
         {
             try
             {
@@ -31,11 +33,12 @@ namespace MileRex.Models.Proccess
                 // quoted argument.
                 prc.StartInfo.Arguments = Settings.Default.Language + " " + "\"\"\"" + WorkingDirecotory + "\"\"\"" + "  " + "\"\"\"" + url?.Replace("\"", "") + "\"\"\"" + "   " + "\"\"\"" + filename?.Replace("\"", "") + "\"\"\"" +" ";
                 prc.StartInfo.FileName = WorkingDirecotory + "/" + _processPath;
-                prc.Start();
+                return prc.Start();
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                _logger.Info(e.Message);
+                return false;
             }
         }
 
