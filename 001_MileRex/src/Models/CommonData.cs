@@ -351,10 +351,14 @@ namespace MileRex.Models
 
         string GetCultureInfo()
         {
-            // Maps the app language code to a culture name. For example "DE" becomes "de-DE". UA
-            // and CZ need special cases because they differ from their ISO codes.
+            // Maps the app language code to a culture name. For example "DE" becomes "de-DE". EN,
+            // UA and CZ need special cases because they differ from their ISO codes.
             string cult = string.IsNullOrEmpty(Settings.Default.Language) ? "EN" : Settings.Default.Language;
-            if (cult == "UA")
+            if (cult == "EN")
+            {
+                return "en-US";
+            }
+            else if (cult == "UA")
             {
                 return "uk-UA";
             }

@@ -75,25 +75,26 @@ namespace MileRex.Models
                 {
                     // Fallback when the download throws: a 256x256 filled circle with one or two
                     // white initials drawn at 128px.
-                    Bitmap bitmap = new Bitmap(256, 256, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-                    Graphics graphics = Graphics.FromImage(bitmap);
-                    Brush brush = new SolidBrush(System.Drawing.ColorTranslator.FromHtml("#CCC6A471"));
+                    using (Bitmap bitmap = new Bitmap(256, 256, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
+                    using (Graphics graphics = Graphics.FromImage(bitmap))
+                    using (Brush brush = new SolidBrush(System.Drawing.ColorTranslator.FromHtml("#CCC6A471")))
+                    using (Font drawFont = new Font(new FontFamily("Times New Roman"), 128, FontStyle.Regular, GraphicsUnit.Pixel))
+                    {
+                        // Email is used only when NickName is null or empty; if both are null this
+                        // throws out of the catch block.
+                        var _UserModel = (string.IsNullOrEmpty(NickName) ? Email : NickName).ToUpper();
+                        var _userTxt = GetShortName(_UserModel);
 
-                    Font drawFont = new Font(new FontFamily("Times New Roman"), 128, FontStyle.Regular, GraphicsUnit.Pixel);
-                    // Email is used only when NickName is null or empty; if both are null this
-                    // throws out of the catch block.
-                    var _UserModel = (string.IsNullOrEmpty(NickName) ? Email : NickName).ToUpper();
-                    var _userTxt = GetShortName(_UserModel);
+                        SizeF s = graphics.MeasureString(_userTxt.ToString(), drawFont);
 
-                    SizeF s = graphics.MeasureString(_userTxt.ToString(), drawFont);
+                        graphics.FillEllipse(brush, 0, 0, 256, 256);
+                        graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                        // Centred horizontally from the measured width; the top offset is fixed at 56
+                        // for the 128px font.
+                        graphics.DrawString(_userTxt, drawFont, Brushes.White, (256 - s.Width) / 2, 56);
 
-                    graphics.FillEllipse(brush, 0, 0, 256, 256);
-                    graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                    // Centred horizontally from the measured width; the top offset is fixed at 56
-                    // for the 128px font.
-                    graphics.DrawString(_userTxt, drawFont, Brushes.White, (256 - s.Width) / 2, 56);
-
-                    return ToBitmapImage(bitmap);
+                        return ToBitmapImage(bitmap);
+                    }
                 }
             }
         }

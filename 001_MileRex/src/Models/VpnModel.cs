@@ -57,22 +57,24 @@ namespace MileRex.Models
         /// </summary>
         static void KillProcessAndChildrens(int pid)
         {
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * From Win32_Process Where ParentProcessID=" + pid);
-            ManagementObjectCollection moc = searcher.Get();
-            try
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * From Win32_Process Where ParentProcessID=" + pid))
+            using (ManagementObjectCollection moc = searcher.Get())
             {
-                Process proc = Process.GetProcessById(pid);
-                if (!proc.HasExited) proc.Kill();
-            }
-            catch (ArgumentException)
-            {
-            }
-
-            if (moc != null)
-            {
-                foreach (ManagementObject mo in moc)
+                try
                 {
-                    KillProcessAndChildrens(Convert.ToInt32(mo["ProcessID"]));
+                    Process proc = Process.GetProcessById(pid);
+                    if (!proc.HasExited) proc.Kill();
+                }
+                catch (ArgumentException)
+                {
+                }
+
+                if (moc != null)
+                {
+                    foreach (ManagementObject mo in moc)
+                    {
+                        KillProcessAndChildrens(Convert.ToInt32(mo["ProcessID"]));
+                    }
                 }
             }
         }
