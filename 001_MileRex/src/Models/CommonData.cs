@@ -241,9 +241,8 @@ namespace MileRex.Models
         {
             IpInfo = "...";
             StatusConnection = StatusConnection.Connecting;
-            // Busy-waits without delay until the adapter is up. It never ends if the adapter does
-            // not appear.
-            do { } while (!DriverAlive());
+            // Busy-waits without delay until the adapter is up, or until the user disconnects.
+            do { } while (!DriverAlive() && IsConnect);
 
             VpnSingleton.RemovePostStart();
 
