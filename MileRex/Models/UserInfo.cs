@@ -82,16 +82,16 @@ namespace MileRex.Models
                     {
                         // Email is used only when NickName is null or empty; if both are null this
                         // throws out of the catch block.
-                        var _UserModel = (string.IsNullOrEmpty(NickName) ? Email : NickName).ToUpper();
-                        var _userTxt = GetShortName(_UserModel);
+                        var userName = (string.IsNullOrEmpty(NickName) ? Email : NickName).ToUpper();
+                        var shortName = GetShortName(userName);
 
-                        SizeF s = graphics.MeasureString(_userTxt.ToString(), drawFont);
+                        SizeF s = graphics.MeasureString(shortName, drawFont);
 
                         graphics.FillEllipse(brush, 0, 0, 256, 256);
                         graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                         // Centred horizontally from the measured width; the top offset is fixed at 56
                         // for the 128px font.
-                        graphics.DrawString(_userTxt, drawFont, Brushes.White, (256 - s.Width) / 2, 56);
+                        graphics.DrawString(shortName, drawFont, Brushes.White, (256 - s.Width) / 2, 56);
 
                         return ToBitmapImage(bitmap);
                     }
