@@ -23,7 +23,7 @@ namespace MileRex.Models
         /// <summary>
         /// The INF file name is joined to WorkingDirecotory when building the install command.
         /// </summary>
-        const string _interfaceName = "oem61.inf";
+        const string _infFileName = "oem61.inf";
 
         /// <summary>
         /// This flag only records the last install result. CheckAdapter goes on to create the
@@ -67,21 +67,21 @@ namespace MileRex.Models
 
         static void DriverInstall()
         {
-            Process driverInstaService = new Process();
+            Process driverInstallProcess = new Process();
             try
             {
-                driverInstaService.StartInfo.UseShellExecute = false;
-                driverInstaService.StartInfo.CreateNoWindow = true;
-                driverInstaService.StartInfo.RedirectStandardOutput = true;
-                driverInstaService.StartInfo.RedirectStandardError = true;
-                driverInstaService.StartInfo.FileName = "cmd.exe";
+                driverInstallProcess.StartInfo.UseShellExecute = false;
+                driverInstallProcess.StartInfo.CreateNoWindow = true;
+                driverInstallProcess.StartInfo.RedirectStandardOutput = true;
+                driverInstallProcess.StartInfo.RedirectStandardError = true;
+                driverInstallProcess.StartInfo.FileName = "cmd.exe";
                 // The opening quote before the INF path is never closed.
-                driverInstaService.StartInfo.Arguments = "/c " + $"{windowsPath}\\System32\\InfDefaultInstall.exe" + " \"" + $"{WorkingDirecotory}{_interfaceName}";
-                driverInstaService.Start();
+                driverInstallProcess.StartInfo.Arguments = "/c " + $"{windowsPath}\\System32\\InfDefaultInstall.exe" + " \"" + $"{WorkingDirecotory}{_infFileName}";
+                driverInstallProcess.Start();
                 // The call blocks the calling thread until the installer exits. A non-zero exit
                 // code marks the install as failed.
-                driverInstaService.WaitForExit();
-                if (driverInstaService.ExitCode == 0)
+                driverInstallProcess.WaitForExit();
+                if (driverInstallProcess.ExitCode == 0)
                 {
                     driversInstalledSuccessfully = true;
                 }
@@ -97,7 +97,7 @@ namespace MileRex.Models
             }
             finally
             {
-                driverInstaService.Dispose();
+                driverInstallProcess.Dispose();
             }
         }
 
