@@ -14,9 +14,9 @@ namespace MileRex.Navigation
         private readonly Func<TViewModel> _createViewModel;
 
 
-        public LayoutNavigationService(NavigationModel navigationmModel, Func<TViewModel> createViewModel)
+        public LayoutNavigationService(NavigationModel navigationModel, Func<TViewModel> createViewModel)
         {
-            _navigationModel = navigationmModel;
+            _navigationModel = navigationModel;
             _createViewModel = createViewModel;
         }
 

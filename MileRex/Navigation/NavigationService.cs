@@ -14,9 +14,9 @@ namespace MileRex.Navigation
         private readonly Func<TViewModel> _createViewModel;
 
 
-        public NavigationService(NavigationModel navigationStore, Func<TViewModel> createViewModel)
+        public NavigationService(NavigationModel navigationModel, Func<TViewModel> createViewModel)
         {
-            _navigationModel = navigationStore;
+            _navigationModel = navigationModel;
             _createViewModel = createViewModel;
         }
 
