@@ -318,7 +318,7 @@ namespace MileRex.Models
             return string.Format("{0:0.##} {1}", len, sizes[order]);
         }
 
-        public async Task UnLoggin()
+        public async Task Logout()
         {
             // Saved credentials are wiped before Dispose, so the next start cannot log in again
             // automatically.

@@ -47,7 +47,7 @@ namespace MileRex.TrayMenu
             // hidden again after logout.
             _notifyIcon.ContextMenuStrip.Items[0].Visible = false;
             _notifyIcon.ContextMenuStrip.Items.Add(global::System.Windows.Application.Current.Resources["showWindowContent"] as string, ImageResourceUtils.GetBitmap("ShowWindow"), (s, e) => ShowWindow());
-            _notifyIcon.ContextMenuStrip.Items.Add(global::System.Windows.Application.Current.Resources["logoutContent"] as string, ImageResourceUtils.GetBitmap("MenuLogout"), async (s, e) => await commonData.UnLoggin());
+            _notifyIcon.ContextMenuStrip.Items.Add(global::System.Windows.Application.Current.Resources["logoutContent"] as string, ImageResourceUtils.GetBitmap("MenuLogout"), async (s, e) => await commonData.Logout());
             _notifyIcon.ContextMenuStrip.Items[2].Visible = false;
 
         }

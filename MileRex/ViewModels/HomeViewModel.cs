@@ -23,7 +23,7 @@ namespace MileRex.ViewModels
             CommonData = commonData;
             ConnectCommand = new DelegateCommand(commonData.ChangeConnectedStatus);
             SettingsCommand = new NavigateCommand(settingsPage);
-            LogoutCommand = new DelegateCommand(async () => await commonData.UnLoggin());
+            LogoutCommand = new DelegateCommand(async () => await commonData.Logout());
         }
 
         public override void Load()
