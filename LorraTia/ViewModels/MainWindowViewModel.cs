@@ -18,11 +18,11 @@ namespace LorraTia.ViewModels
 
             Task.Run(async () =>
             {
-                await StarUpdate();
+                await StartUpdate();
             });
         }
 
-        private async Task StarUpdate()
+        private async Task StartUpdate()
         {
 
             var destinationZipPath = Environment.ExpandEnvironmentVariables("%TEMP%") + "\\" + Cache.ZipName;
