@@ -21,18 +21,18 @@ namespace MileRex.Models.Proccess
             {
                 Process prc = new Process();
 
-                string WorkingDirecotory = Path.Combine(Directory.GetCurrentDirectory() );
+                string appDir = Directory.GetCurrentDirectory();
 
                 prc.StartInfo.UseShellExecute = true;
                 prc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 prc.StartInfo.CreateNoWindow = true;
                 prc.EnableRaisingEvents = true;
-                prc.StartInfo.WorkingDirectory = WorkingDirecotory;
+                prc.StartInfo.WorkingDirectory = appDir;
                 // Arguments are language, directory, url and filename, each wrapped in triple
                 // quotes; embedded quotes are removed from url and filename so they cannot end a
                 // quoted argument.
-                prc.StartInfo.Arguments = Settings.Default.Language + " " + "\"\"\"" + WorkingDirecotory + "\"\"\"" + "  " + "\"\"\"" + url?.Replace("\"", "") + "\"\"\"" + "   " + "\"\"\"" + filename?.Replace("\"", "") + "\"\"\"" +" ";
-                prc.StartInfo.FileName = WorkingDirecotory + "/" + _processPath;
+                prc.StartInfo.Arguments = Settings.Default.Language + " " + "\"\"\"" + appDir + "\"\"\"" + "  " + "\"\"\"" + url?.Replace("\"", "") + "\"\"\"" + "   " + "\"\"\"" + filename?.Replace("\"", "") + "\"\"\"" +" ";
+                prc.StartInfo.FileName = appDir + "/" + _processPath;
                 return prc.Start();
             }
             catch (Exception e)
