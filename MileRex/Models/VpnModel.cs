@@ -3,7 +3,6 @@ using MileRex.FileUtils;
 using System;
 using System.Diagnostics;
 using System.Management;
-using System.Text;
 
 namespace MileRex.Models
 {
@@ -104,15 +103,14 @@ namespace MileRex.Models
         /// </summary>
         string GetConfig(string sample, string ip, string port, string ca, string cert, string secret, string ta)
         {
-            return new StringBuilder(sample
+            return sample
                 .Replace("{ip}", ip ?? "")
                 .Replace("{port}", port ?? "")
                 .Replace("{ca}", ca ?? "")
                 .Replace("{cert}", cert ?? "")
                 .Replace("{secret}", secret ?? "")
                 .Replace("{ta}", ta ?? "")
-                .Replace("<ca>", "dev-node MileRex\nwindows-driver tap-windows6\n<ca>\n")
-                ).ToString();
+                .Replace("<ca>", "dev-node MileRex\nwindows-driver tap-windows6\n<ca>\n");
         }
     }
 }
